@@ -16,7 +16,7 @@ public class YLZJ_FailPanel : MonoBehaviour {
     int percentLeft;
     int percentTop;
     /// <summary>
-    /// Listeners are added on every enable, so each reopen adds another copy of every handler.
+    /// Remove then add, so each reopen leaves one copy of every handler.
     /// </summary>
     private void OnEnable()
     {
@@ -29,6 +29,9 @@ public class YLZJ_FailPanel : MonoBehaviour {
 
         data = YLZJ_DataManager.Instance.data;
         txtCoin.text = data.coinsCount + "";
+        btnBack.onClick.RemoveListener(BtnBackAgainClick);
+        btnNext.onClick.RemoveListener(BtnNextClick);
+        btnAgain.onClick.RemoveListener(BtnBackAgainClick);
         btnBack.onClick.AddListener(BtnBackAgainClick);
         btnNext.onClick.AddListener(BtnNextClick);
         btnAgain.onClick.AddListener(BtnBackAgainClick);

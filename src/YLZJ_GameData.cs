@@ -51,5 +51,11 @@ public class YLZJ_GameData
         PlayerLimitTimeList = new List<string> () { "2000/1/1 10:10:10", "2000/1/1 10:10:10", "2000/1/1 10:10:10", "2000/1/1 10:10:10", "2000/1/1 10:10:10", "2000/1/1 10:10:10" };
     }
 
-    
+    /// <summary>
+    /// 音效序号
+    /// </summary>
+    public enum SoundTypCol
+    {
+        clickButton = 20,
+    }
 }

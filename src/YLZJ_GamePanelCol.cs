@@ -18,7 +18,11 @@ public class YLZJ_GamePanelCol : MonoSingleton<YLZJ_GamePanelCol>
         AudioManager.Instance.PlayMusic(2, true);
         StarNum = 0;
         data = YLZJ_DataManager.Instance.data;
-        // These handlers are added on every enable and so build up across levels.
+        // Removed first, so each enable leaves one handler per button across levels.
+        btnPause.onClick.RemoveListener(PauseBtnClick);
+        btnJiaSuVideo.onClick.RemoveListener(BtnJiaSuVideoClick);
+        btnJiaSuClose.onClick.RemoveListener(BtnJiaSuCloseClick);
+        btnPlay.onClick.RemoveListener(PlayBtnClick);
         btnPause.onClick.AddListener(PauseBtnClick);
         btnJiaSuVideo.onClick.AddListener(BtnJiaSuVideoClick);
         imgSld.fillAmount = 0;

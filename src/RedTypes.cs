@@ -1,0 +1,7 @@
+/// <summary>
+/// 红包种类
+/// </summary>
+public enum RedTypes
+{
+    xjRed,
+}
