@@ -60,20 +60,35 @@ namespace Tests
             Engine.Step(10);
             Assert.Equal(10 + score + 3 * second, Data.coinsCount);
             Assert.False(Showing(pass.gameObject));
+
+            Pass();
+            Engine.Step(150);
+            int third = Data.coinsCount + GameCol.CurrentScore;
+            Click(pass.btnBack);
+            Engine.Step(2);
+            Assert.Equal(third, Data.coinsCount);
+            Assert.True(Showing(Find<YLZJ_MainPanelCol>().gameObject));
         }
 
-        [Fact]
-        public void Unlock_panel_resets_the_meter_and_gives_the_first_locked_pack_by_ad()
+        /// <summary>The level is passed with the meter at 95, which fills it and opens the unlock panel.</summary>
+        YLZJ_PassUnlcokPanelCol Unlock()
         {
             Data.currentSld = 95;
-            Play();
             Pass();
             Engine.Step(30);
             var unlock = Find<YLZJ_PassUnlcokPanelCol>();
             Assert.True(Showing(unlock.gameObject));
             Assert.Equal(0, Data.currentSld);
-            Assert.True(Showing(unlock.ImgPack));
             Assert.False(Showing(unlock.btnClose.gameObject));
+            return unlock;
+        }
+
+        [Fact]
+        public void Unlock_panel_resets_the_meter_and_gives_the_first_locked_pack_or_coins_by_ad()
+        {
+            Play();
+            var unlock = Unlock();
+            Assert.True(Showing(unlock.ImgPack));
             Click(unlock.btnVideoGet);
             Engine.Step(10);
             Assert.True(Data.PackSkinList[1]);
@@ -81,7 +96,26 @@ namespace Tests
             var pass = Hud.PassPanel.GetComponent<YLZJ_PassPanel>();
             Engine.Step(120);
             Assert.Equal("0%", pass.txtSld.text);
-            Assert.True(Showing(pass.btnNextLv.gameObject));
+            Click(pass.btnNextLv);
+
+            for (int i = 0; i < 6; i++) Data.PackSkinList[i] = true;
+            Engine.Step(2);
+            Unlock();
+            Assert.True(Showing(unlock.ImgCoin) && !Showing(unlock.ImgPack));
+            int coins = Data.coinsCount;
+            Click(unlock.btnVideoGet);
+            Engine.Step(10);
+            Assert.Equal(coins + 300, Data.coinsCount);
+            Engine.Step(120);
+            Click(pass.btnNextLv);
+
+            Engine.Step(2);
+            Unlock();
+            coins = Data.coinsCount;
+            Engine.Step(120);
+            Click(unlock.btnClose);
+            Assert.False(Showing(unlock.gameObject));
+            Assert.Equal(coins, Data.coinsCount);
         }
 
         [Fact]

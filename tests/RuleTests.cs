@@ -167,5 +167,24 @@ namespace Tests
             Assert.Null(AndroidInvoke.WelvaBex.userManger.token);
             Assert.Null(AndroidInvoke.WelvaBex.userManger.userName);
         }
+
+        [Fact]
+        public void Trial_offer_falls_from_cars_to_packs_to_players_not_on_trial()
+        {
+            Boot();
+            var trial = Find<YLZJ_ShiYongSkinPanelCol>();
+            for (int i = 0; i < 6; i++) Data.CarSkinList[i] = true;
+            Data.PackSkinList[1] = true;
+            Assert.True(trial.ChackSkin());
+            Assert.Equal((SkinType.pack, 2), (trial.skinType, trial.index));
+            Assert.True(trial.PackShow.activeSelf);
+            for (int i = 0; i < 6; i++) Data.PackSkinList[i] = true;
+            Data.PlayerLimitTimeList[1] = DateTime.Now.AddHours(1).ToString();
+            Assert.True(trial.ChackSkin());
+            Assert.Equal((SkinType.player, 2), (trial.skinType, trial.index));
+            Assert.True(trial.RawImgPlayer.activeSelf);
+            for (int i = 2; i < 6; i++) Data.PlayerSkinList[i] = true;
+            Assert.False(trial.ChackSkin());
+        }
     }
 }

@@ -116,22 +116,18 @@ namespace Tests
             Assert.Equal(Color.white, Colour(a));
             ui.SetAutoSelect(true);
             ui.SetAutoUpdate(false);
-            var near = OnScreen(a) + new Vector2(115, 0);
-            Input.SetTouch(0, near);
-            Engine.Step();
-            Input.SetTouch(0, near - new Vector2(25, 0));
-            Engine.Step();
-            Input.LiftTouch(0);
-            Engine.Step();
+            void TapFromBesideOnto()
+            {
+                var beside = OnScreen(a) + new Vector2(115, 0);
+                Input.SetTouch(0, beside);
+                Engine.Step();
+                Tap(beside - new Vector2(25, 0));
+                Engine.Step(30);
+            }
+            TapFromBesideOnto();
             Assert.Equal(Color.white, Colour(a));
             ui.SetAutoUpdate(true);
-            Engine.Step(30);
-            Input.SetTouch(0, near);
-            Engine.Step();
-            Input.SetTouch(0, near - new Vector2(25, 0));
-            Engine.Step();
-            Input.LiftTouch(0);
-            Engine.Step();
+            TapFromBesideOnto();
             Assert.Equal(Color.red, Colour(a));
         }
 

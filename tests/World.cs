@@ -19,10 +19,11 @@ namespace Tests
     {
         protected readonly UnityPlayerActivity java = new UnityPlayerActivity();
         protected readonly StringWriter log = new StringWriter();
+        readonly string folder = Path.Combine(Path.GetTempPath(), "ylzj-tests", Guid.NewGuid().ToString("N"));
 
         protected World()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "ylzj-tests", Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
             Engine.Reset();
             foreach (var t in new[] { typeof(Singleton<YLZJ_DataManager>), typeof(Singleton<Const>), typeof(Singleton<YLZJ_ResManager>) })
                 t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -37,6 +38,7 @@ namespace Tests
             var thrown = Engine.exceptions.ToArray();
             Engine.Reset();
             Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Assert.True(thrown.Length == 0, string.Join("\n", thrown.Select(e => e.ToString())));
         }
 
