@@ -60,21 +60,30 @@ namespace Tests
         {
             Play();
             var start = GameCol.player.transform.position;
-            Drag(new Vector2(0, 200), 60, false);
+            Drag(new Vector2(0, 200), 30, false);
             Assert.True(Player.isMove);
-            var moved = GameCol.player.transform.position - start;
-            Assert.InRange(moved.z, 3.8f, 4.2f);
-            Assert.True(GameCol.CurrentScore > 0);
-            Assert.True(Played(15) > 0);
-            Assert.Contains("shock(10, 10)", java.calls);
-            var label = Find<YLZJ_TxtScoreCol>();
-            Assert.StartsWith("$+", label.GetComponent<Text>().text);
+            Assert.InRange((GameCol.player.transform.position - start).z, 1.9f, 2.1f);
             Assert.InRange((Camera.main.transform.position - GameCol.player.transform.position - new Vector3(0, 10, -8)).magnitude, 0, 0.2f);
-            Drag(new Vector2(0, 200), 120);
+            Input.LiftTouch(0);
+            Engine.Step(30);
             Assert.False(Player.isMove);
-            Engine.Step(60);
-            Assert.True(GameCol.Absorbables.childCount <= 5);
-            Assert.All(GameCol.Absorbables.GetComponentsInChildren<YLZJ_AbsorbableCol>(), a => Assert.True(a.flashing));
+            Assert.Equal(1 + 2 + 5, GameCol.CurrentScore);
+            Assert.Equal(3, Played(15));
+            Assert.Equal(3, java.calls.Count(c => c == "shock(10, 10)"));
+            var colours = new System.Collections.Generic.Dictionary<string, Color> { ["$+1"] = Color.white, ["$+2"] = new Color(0.93f, 0.8f, 0.3f, 1), ["$+5"] = Color.red };
+            var labels = Find<PathologicalGames.SpawnPool>().GetComponentsInChildren<Text>(true);
+            Assert.Equal(3, labels.Select(l => l.text).Distinct().Count());
+            Assert.All(labels, l => Assert.Equal(colours[l.text], l.color));
+            Assert.DoesNotContain(GameCol.Absorbables.GetComponentsInChildren<YLZJ_AbsorbableCol>(), a => a.flashing);
+
+            Data.isShake = false;
+            Drag(new Vector2(0, 200), 20);
+            Engine.Step(30);
+            Assert.True(GameCol.CurrentScore > 8);
+            Assert.Equal(3, java.calls.Count(c => c == "shock(10, 10)"));
+            var left = GameCol.Absorbables.GetComponentsInChildren<YLZJ_AbsorbableCol>();
+            Assert.InRange(left.Length, 1, 5);
+            Assert.All(left, a => Assert.True(a.constantly && a.flashing && a.flashingTo == Color.red));
         }
 
         [Fact]
