@@ -130,10 +130,13 @@ namespace Example
             packet.transform.SetParent(hb.transform, false);
             packet.transform.localPosition = new Vector3(-3, 0.5f, 3);
             var routes = Obj("LuXians", lv.transform);
-            var route = Obj("LuXian_0", routes.transform);
-            for (int i = 0; i < 3; i++) Obj("Point_" + i, route.transform, new Vector3(8, 0, 4 + 4 * i));
-            // The end points face out of the route: a guard there takes their heading, then half-turns.
-            route.transform.GetChild(0).localRotation = Quaternion.Euler(0, 180, 0);
+            for (int r = 0; r < (n < 3 ? 1 : 2); r++)
+            {
+                var route = Obj("LuXian_" + r, routes.transform);
+                for (int i = 0; i < 3; i++) Obj("Point_" + i, route.transform, new Vector3(r == 0 ? 8 : -8, 0, 4 + 4 * i));
+                // The end points face out of the route: a guard there takes their heading, then half-turns.
+                route.transform.GetChild(0).localRotation = Quaternion.Euler(0, 180, 0);
+            }
             Obj("CarPos", lv.transform);
             Obj("WallX", lv.transform, new Vector3(0, 2, 20)).AddComponent<YLZJ_WallCol>().wallType = WallType.X;
             Obj("WallZ", lv.transform, new Vector3(-6, 2, 10)).AddComponent<YLZJ_WallCol>().wallType = WallType.Z;

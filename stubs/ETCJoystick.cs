@@ -20,7 +20,13 @@ public class ETCJoystick : MonoBehaviour
 
     void Update()
     {
-        if (!activated) return;
+        if (!activated)
+        {
+            // A switched-off joystick drops the drag it had.
+            finger = -1;
+            moving = false;
+            return;
+        }
         foreach (var t in Input.touches)
         {
             if (t.phase == TouchPhase.Began && (finger < 0 || finger == t.fingerId))

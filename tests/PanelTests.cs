@@ -338,7 +338,7 @@ namespace Tests
             AudioManager.Instance.PlaySound(4);
             AudioManager.Instance.PlaySound(5, 0.5f);
             AudioManager.Instance.PlayMusic(2, true);
-            Assert.Equal(new[] { AudioManager.Instance.clips[4], AudioManager.Instance.clips[5] }, Sounds.oneShots);
+            Assert.Equal(new[] { (AudioManager.Instance.clips[4], 1f), (AudioManager.Instance.clips[5], 0.5f) }, Sounds.oneShots);
             var music = AudioManager.Instance.musicSource;
             Assert.True(music.isPlaying && music.loop && music.clip == AudioManager.Instance.clips[2]);
             PlayerPrefs.SetFloat(AudioManager.Instance.musicVolumePrefs, 0);

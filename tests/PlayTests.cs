@@ -10,22 +10,26 @@ namespace Tests
         [Fact]
         public void Level_spawns_its_prefab_score_player_car_guards_and_red_packet()
         {
-            Data.currentLv = 2;
+            Data.currentLv = 3;
             Boot();
-            Assert.Equal("Lv_2(Clone)", GameCol.CurrentLVObj.name);
+            Assert.Equal("Lv_3(Clone)", GameCol.CurrentLVObj.name);
             Assert.Equal(GameCol.Absorbables.GetComponentsInChildren<YLZJ_AbsorbableCol>(true).Sum(a => a.Score), GameCol.CurrentLvAllScore);
             Assert.Equal("Player_0(Clone)", GameCol.player.name);
             Assert.Equal(GameCol.CarPos, GameCol.Car.transform.parent);
             var routes = GameCol.CurrentLVObj.transform.Find("LuXians");
-            Assert.Equal(routes.childCount, GameCol.Enemys.Count);
-            Assert.Equal(3, routes.GetChild(0).GetComponent<LineRenderer>().positionCount);
+            Assert.Equal(2, GameCol.Enemys.Count);
+            Assert.Equal(routes.GetChild(1), GameCol.Enemys[1].GetComponent<YLZJ_EnemyCol>().LXs);
+            var line = routes.GetChild(1).GetComponent<LineRenderer>();
+            Assert.Equal(3, line.positionCount);
+            Assert.Equal(routes.GetChild(1).GetChild(2).position + Vector3.up * 0.02f, line.GetPosition(2));
             Assert.False(Showing(GameCol.HBGrids.gameObject));
 
             Data.isOpenRedPacket = true;
-            Data.currentLv = 3;
+            Data.currentLv = 2;
             GameCol.NextLv();
             Engine.Step(2);
-            Assert.Equal("Lv_3(Clone)", GameCol.CurrentLVObj.name);
+            Assert.Equal("Lv_2(Clone)", GameCol.CurrentLVObj.name);
+            Assert.Single(GameCol.Enemys);
             Assert.True(Showing(GameCol.HBGrids.gameObject));
             Assert.Single(Object.FindObjectsOfType<YLZJ_LVCol>());
             Assert.True(Showing(Hud.gameObject));
@@ -62,11 +66,13 @@ namespace Tests
             var start = GameCol.player.transform.position;
             Drag(new Vector2(0, 200), 30, false);
             Assert.True(Player.isMove);
+            Assert.Contains("Start", Player.playerAnimator.triggers);
             Assert.InRange((GameCol.player.transform.position - start).z, 1.9f, 2.1f);
             Assert.InRange((Camera.main.transform.position - GameCol.player.transform.position - new Vector3(0, 10, -8)).magnitude, 0, 0.2f);
             Input.LiftTouch(0);
             Engine.Step(30);
             Assert.False(Player.isMove);
+            Assert.True(Player.playerAnimator.GetBool("Dun"));
             Assert.Equal(1 + 2 + 5, GameCol.CurrentScore);
             Assert.Equal(3, Played(15));
             Assert.Equal(3, java.calls.Count(c => c == "shock(10, 10)"));
@@ -101,6 +107,8 @@ namespace Tests
             Engine.Step(2);
             Assert.Equal((float)GameCol.CurrentScore / GameCol.CurrentLvAllScore, Hud.imgSld.fillAmount, 3);
             GameCol.CurrentScore = GameCol.CurrentLvAllScore;
+            Engine.Step();
+            Assert.False(Showing(Hud.imgZhiShi));
             Drag(new Vector2(0, 200), 150);
             Assert.Equal(3, Hud.StarNum);
             Assert.True(Showing(Hud.imgZhiShi));
@@ -178,8 +186,9 @@ namespace Tests
         {
             Play();
             var car = GameCol.Car.transform;
-            Drag(new Vector2(0, -200), 10);
-            Assert.True(Showing(GameCol.player));
+            Drag(new Vector2(0, -200), 30);
+            Assert.True(GameCol.player.transform.position.z < 0.5f);
+            Assert.True(Showing(GameCol.player) && GameCol.IsPlaying);
             Drag(new Vector2(0, 200), 150);
             Assert.True(GameCol.sld >= 0.6f);
             var x = car.position.x;

@@ -35,8 +35,8 @@ namespace Tests
 
         public void Dispose()
         {
-            var thrown = Engine.exceptions.ToArray();
             Engine.Reset();
+            var thrown = Engine.exceptions.ToArray();
             Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
             if (Directory.Exists(folder)) Directory.Delete(folder, true);
             Assert.True(thrown.Length == 0, string.Join("\n", thrown.Select(e => e.ToString())));
@@ -96,7 +96,7 @@ namespace Tests
             Engine.Step();
         }
 
-        protected static int Played(int index) => Sounds.oneShots.Count(c => c == AudioManager.Instance.clips[index]);
+        protected static int Played(int index) => Sounds.oneShots.Count(c => c.clip == AudioManager.Instance.clips[index]);
         protected static bool Showing(GameObject go) => go.activeInHierarchy;
     }
 }

@@ -92,9 +92,8 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
         public bool isPlaying { get; private set; }
-        public List<AudioClip> oneShots = new List<AudioClip>();
+        public List<(AudioClip clip, float volume)> oneShots = new List<(AudioClip, float)>();
         public void Play() => isPlaying = clip != null;
-        public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => oneShots.Add(clip);
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1) => oneShots.Add((clip, volumeScale));
     }
 }

@@ -34,9 +34,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets scenes, assets, time and input.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToArray()) Kill(go);
+            exceptions.Clear();
+            Kill(objects.Where(g => g.transform.parent == null).ToArray());
             objects.Clear(); behaviours.Clear(); colliders.Clear(); destroyQueue.Clear();
-            invokes.Clear(); coroutines.Clear(); scenes.Clear(); assets.Clear(); created.Clear(); exceptions.Clear();
+            invokes.Clear(); coroutines.Clear(); scenes.Clear(); assets.Clear(); created.Clear();
             suspend = 0; assetMode = false; pendingScene = null; pendingAsync = null; quit = false;
             Time.Reset();
             Input.Reset();
@@ -149,10 +150,7 @@ namespace UnityEngine
 
         static void LoadNow(string name)
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null && !g.dontDestroy && !g.destroyed).ToArray())
-            {
-                Kill(go);
-            }
+            Kill(objects.Where(g => g.transform.parent == null && !g.dontDestroy && !g.destroyed).ToArray());
             objects.RemoveAll(o => o.destroyed);
             Build(scenes[name]);
         }
@@ -208,11 +206,25 @@ namespace UnityEngine
             else o.destroyed = true;
         }
 
-        static void Kill(GameObject go)
+        /// <summary>OnDisable for the whole tree, then OnDestroy, then the objects are gone.</summary>
+        static void Kill(params GameObject[] roots)
         {
-            foreach (var c in go.components.ToArray()) End(c);
-            foreach (Transform child in go.transform) Kill(child.gameObject);
-            go.destroyed = true;
+            var tree = roots.SelectMany(r => r.transform.Tree()).Select(t => t.gameObject).ToArray();
+            var scripts = tree.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
+            foreach (var b in scripts)
+                if (b.enabledNow)
+                {
+                    b.enabledNow = false;
+                    b.Message("OnDisable");
+                }
+            foreach (var b in scripts)
+                if (b.awakened) b.Message("OnDestroy");
+            foreach (var g in tree)
+            {
+                foreach (var c in g.components) c.destroyed = true;
+                g.destroyed = true;
+            }
+            foreach (var b in scripts) b.StopAllCoroutines();
         }
 
         static void End(Component c)
@@ -242,10 +254,8 @@ namespace UnityEngine
         static float scale = 1;
         public static float timeScale { get => scale; set => scale = value; }
         public static float deltaTime => Engine.FrameTime * scale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -274,11 +284,10 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+    public enum RuntimePlatform { Android = 11 }
 
     public static class Application
     {
