@@ -20,7 +20,7 @@ public class FingerTouch : MonoBehaviour
         {
             if (touch.fingerId == fingerIndex)
             {
-                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                if (touch.phase == TouchPhase.Ended)
                 {
                     Destroy(gameObject);
                 }

@@ -35,7 +35,7 @@ public class ETCJoystick : MonoBehaviour
                 origin = t.position;
             }
             if (t.fingerId != finger) continue;
-            if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
+            if (t.phase == TouchPhase.Ended)
             {
                 finger = -1;
                 if (moving)

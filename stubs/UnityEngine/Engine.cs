@@ -106,7 +106,6 @@ namespace UnityEngine
             if (pendingAsync != null && pendingAsync.allowSceneActivation)
             {
                 pendingScene = pendingAsync.scene;
-                pendingAsync.isDone = true;
                 pendingAsync.progress = 1;
                 pendingAsync = null;
             }

@@ -4,11 +4,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public enum KeyCode { None = 0, Escape = 27 }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     public struct Touch
     {
@@ -26,9 +26,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static Touch[] current = new Touch[0];
 
-        public static int touchCount => current.Length;
         public static Touch[] touches => current.ToArray();
-        public static Touch GetTouch(int index) => current[index];
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
         /// <summary>Not Unity's: the host puts a finger down, or moves it.</summary>

@@ -9,9 +9,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
     public class Object
     {
         [NonSerialized] internal bool destroyed;
@@ -59,9 +56,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Clone(original, null, position, rotation, true);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Clone(original, parent, position, rotation, true);
 
         static GameObject Origin(Object original) =>
             original as GameObject ?? (original as Component)?.gameObject ?? throw new ArgumentException("The Object you want to instantiate is null.");
@@ -121,7 +115,7 @@ namespace UnityEngine
 
         /// <summary>
         /// The engine's own components keep every field; scripts keep the fields Unity
-        /// serializes: public or [SerializeField], of serializable types.
+        /// serializes: public ones of serializable types.
         /// </summary>
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
@@ -130,7 +124,7 @@ namespace UnityEngine
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    if (!engine && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))) continue;
+                    if (!engine && !(f.IsPublic && Serializable(f.FieldType))) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
         }
@@ -210,7 +204,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Tree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
@@ -234,9 +227,7 @@ namespace UnityEngine
         public override string name { get => m_gameObject.name; set => m_gameObject.name = value; }
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => m_gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

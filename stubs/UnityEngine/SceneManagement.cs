@@ -6,7 +6,6 @@ namespace UnityEngine
         internal string scene;
         /// <summary>Stands at 0.9 while activation is held.</summary>
         public float progress { get; internal set; } = 0.9f;
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }
