@@ -121,14 +121,14 @@ namespace Tests
         public void An_expired_trial_falls_back_to_skin_0()
         {
             Data.carID = 3;
-            Data.CarLimitTimeList[3] = DateTime.Now.AddSeconds(1).ToString();
+            Data.CarLimitTimeList[3] = DateTime.Now.AddSeconds(2).ToString();
             Boot();
             Assert.Equal("Car_3(Clone)", GameCol.Car.name);
             Click(Find<YLZJ_MainPanelCol>().btnSkin);
             Engine.Step();
             var item = Find<YLZJ_CarPanelCol>().CarGrids.GetChild(3);
             Assert.True(Showing(item.GetChild(3).gameObject));
-            Thread.Sleep(1100);
+            Thread.Sleep(DateTime.Parse(Data.CarLimitTimeList[3]) - DateTime.Now + TimeSpan.FromMilliseconds(100));
             Engine.Step(61);
             Assert.Equal(0, Data.carID);
             Assert.Equal("Car_0(Clone)", GameCol.Car.name);
