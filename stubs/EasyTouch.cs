@@ -61,13 +61,19 @@ namespace HedgehogTeam.EasyTouch
         public static LayerMask Get3DPickableLayer() => Ensure().pickableLayers3D;
         public static void Set3DPickableLayer(LayerMask mask) => Ensure().pickableLayers3D = mask;
 
-        /// <summary>The object under the finger, by a ray from each camera (Camera.main until one is added).</summary>
+        /// <summary>The main camera is a touch camera from the start.</summary>
+        void Start()
+        {
+            if (Camera.main && !touchCameras.Contains(Camera.main)) touchCameras.Insert(0, Camera.main);
+        }
+
+        /// <summary>The object under the finger, by a ray from each touch camera.</summary>
         void Pick(Gesture g)
         {
             g.pickedObject = null;
             g.pickedCamera = null;
             if (!enableAutoSelect) return;
-            foreach (var cam in touchCameras.Count > 0 ? touchCameras.ToArray() : new[] { Camera.main })
+            foreach (var cam in touchCameras.ToArray())
                 if (cam && Physics.Raycast(cam.ScreenPointToRay(g.position), out var hit, float.PositiveInfinity, pickableLayers3D))
                 {
                     g.pickedObject = hit.collider.gameObject;

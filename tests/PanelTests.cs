@@ -144,7 +144,9 @@ namespace Tests
         {
             Data.currentLv = 2;
             Play();
-            Fail();
+            MeetGuard();
+            Assert.True(Engine.RunUntil(() => !GameCol.IsPlaying, 600));
+            Assert.True(Engine.RunUntil(() => Showing(Hud.FailPanel), 700));
             var fail = Hud.FailPanel.GetComponent<YLZJ_FailPanel>();
             Assert.Contains("ShowNativeAd(677, 500, 833, 266)", java.calls);
             Assert.Equal("closeBannerAd()", java.calls.Last());
@@ -152,6 +154,7 @@ namespace Tests
             Click(fail.btnAgain);
             Engine.Step(2);
             Assert.Equal("Lv_2(Clone)", GameCol.CurrentLVObj.name);
+            Assert.True(GameCol.IsPlaying && !Showing(Hud.RevivePanel));
             Assert.Equal("ShowNativeBannerAd(100)", java.calls.SkipWhile(c => c != "closeNativeAd()").Skip(1).First());
 
             Fail();

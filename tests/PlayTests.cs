@@ -131,21 +131,6 @@ namespace Tests
             Assert.Single(java.calls, c => c.StartsWith("ShowRewardVideoAd"));
         }
 
-        /// <summary>Drags toward the guard until it sees the player, then stands still until caught.</summary>
-        protected YLZJ_EnemyCol MeetGuard()
-        {
-            var guard = GameCol.Enemys[0].GetComponent<YLZJ_EnemyCol>();
-            var p = GameCol.player.transform.position;
-            var target = new Vector3(8, 0, 11);
-            Input.SetTouch(0, new Vector2(540, 800));
-            Engine.Step();
-            Input.SetTouch(0, new Vector2(540 + (target.x - p.x) * 20, 800 + (target.z - p.z) * 20));
-            Assert.True(Engine.RunUntil(() => guard.isFindPlayer, 600));
-            Input.LiftTouch(0);
-            Engine.Step();
-            return guard;
-        }
-
         [Fact]
         public void Guard_patrols_spots_a_moving_player_chases_and_catches()
         {

@@ -79,7 +79,7 @@ namespace Tests
         [Fact]
         public void Added_cameras_are_picked_through_and_removed_ones_not()
         {
-            var (a, _) = Cubes(typeof(CubeSelect), typeof(MultiCameraUI));
+            var (a, b) = Cubes(typeof(CubeSelect), typeof(MultiCameraUI));
             a.transform.position = new Vector3(50, 0, 0);
             var ui = Find<MultiCameraUI>();
             ui.cam2 = Game.Cam("Camera2", new Vector3(50, 0, -10));
@@ -88,6 +88,8 @@ namespace Tests
             ui.AddCamera2(true);
             Tap(OnScreen(a, ui.cam2));
             Assert.Equal(Color.red, Colour(a));
+            Tap(OnScreen(b));
+            Assert.Equal(Color.red, Colour(b));
             ui.AddCamera2(false);
             a.GetComponent<Renderer>().material.color = Color.white;
             Tap(OnScreen(a, ui.cam2));

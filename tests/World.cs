@@ -96,6 +96,21 @@ namespace Tests
             Engine.Step();
         }
 
+        /// <summary>Drags toward the guard until it sees the player, then stands still until caught.</summary>
+        protected YLZJ_EnemyCol MeetGuard()
+        {
+            var guard = GameCol.Enemys[0].GetComponent<YLZJ_EnemyCol>();
+            var p = GameCol.player.transform.position;
+            var target = new Vector3(8, 0, 11);
+            Input.SetTouch(0, new Vector2(540, 800));
+            Engine.Step();
+            Input.SetTouch(0, new Vector2(540 + (target.x - p.x) * 20, 800 + (target.z - p.z) * 20));
+            Assert.True(Engine.RunUntil(() => guard.isFindPlayer, 600));
+            Input.LiftTouch(0);
+            Engine.Step();
+            return guard;
+        }
+
         protected static int Played(int index) => Sounds.oneShots.Count(c => c.clip == AudioManager.Instance.clips[index]);
         protected static bool Showing(GameObject go) => go.activeInHierarchy;
     }

@@ -82,6 +82,8 @@ namespace UnityEngine
 
         static void Frame()
         {
+            // What the host destroyed between frames is gone before this frame's physics, as in Unity.
+            DestroyQueued();
             Time.Advance();
             Input.NextFrame();
             for (bool again = true; again;)
@@ -112,12 +114,7 @@ namespace UnityEngine
             inEndOfFrame = true;
             RunCoroutines(true);
             inEndOfFrame = false;
-            while (destroyQueue.Count > 0)
-            {
-                var queue = destroyQueue.ToArray();
-                destroyQueue.Clear();
-                foreach (var o in queue) DestroyNow(o);
-            }
+            DestroyQueued();
             objects.RemoveAll(o => o.destroyed);
             behaviours.RemoveAll(o => o.destroyed);
             colliders.RemoveAll(o => o.destroyed);
@@ -127,6 +124,16 @@ namespace UnityEngine
                 var name = pendingScene;
                 pendingScene = null;
                 LoadNow(name);
+            }
+        }
+
+        static void DestroyQueued()
+        {
+            while (destroyQueue.Count > 0)
+            {
+                var queue = destroyQueue.ToArray();
+                destroyQueue.Clear();
+                foreach (var o in queue) DestroyNow(o);
             }
         }
 
