@@ -230,10 +230,10 @@ public class YLZJ_EnemyCol : MonoBehaviour
         List<Vector3> vertices = new List<Vector3>();
         //设置扇形定点
         vertices.Add(center);
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i <= count; i++)
         {
             //扇形每个三角形定点
-            Vector3 start = Quaternion.Euler(0, -angle / 2 + perangle * (i - 1), 0) * forward * radius + center;
+            Vector3 start = Quaternion.Euler(0, -angle / 2 + perangle * i, 0) * forward * radius + center;
             vertices.Add(start);
         }
         CreateMesh(vertices);

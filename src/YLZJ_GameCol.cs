@@ -141,10 +141,10 @@ public class YLZJ_GameCol : MonoSingleton<YLZJ_GameCol>
     /// </summary>
     public void BackMain()
     {
-        // Play stops before reloading, so while the main panel is up, score progress stops
-        // updating and guards do not spot the player.
-        IsPlaying = false;
+        // Play stops after reloading, since LoadLv starts it; while the main panel is up, score
+        // progress stops updating and guards do not spot the player until start is pressed.
         LoadLv();
+        IsPlaying = false;
         MonoSingleton<YLZJ_MainPanelCol>.Instance.gameObject.SetActive(true);
         MonoSingleton<YLZJ_GamePanelCol>.Instance.gameObject.SetActive(false);
     }

@@ -92,6 +92,8 @@ public class YLZJ_GameLoder : MonoBehaviour {
                 _currProgress++;
                 yield return new WaitForEndOfFrame();
             }
+            // Waits a frame even when the shown value has caught up, so loading can move on.
+            yield return null;
         }
 
         // Once loading is held at 0.9, count the rest up to 100 one frame at a time, then

@@ -35,6 +35,7 @@ public class YLZJ_MainPanelCol : MonoSingleton<YLZJ_MainPanelCol>
     {
         AudioManager.Instance.PlaySound(20);
         gameObject.SetActive(false);
+        MonoSingleton<YLZJ_GameCol>.Instance.IsPlaying = true;
         MonoSingleton<YLZJ_GamePanelCol>.Instance.gameObject.SetActive(true);
     }
     void BtnSkinClick()

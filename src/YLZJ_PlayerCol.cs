@@ -94,10 +94,11 @@ public class YLZJ_PlayerCol : MonoBehaviour
                         IsOpenHighLight();
                     });
                 }
-                // HB items have no isBeUsed guard or collider disable, so one staying in range can
-                // start this tween again on later frames.
+                // HB items have no isBeUsed guard; disabling the collider keeps one staying in
+                // range from starting this tween again on later frames.
                 if (col.tag == "HB")
                 {
+                    col.GetComponent<Collider>().enabled = false;
                     col.transform.DORotate(new Vector3(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360)), duration);
                     col.transform.DOMove(packPos.position + transform.forward * 0.4f, duration);
                     col.transform.DOScale(Vector3.one * 0.01f, duration).SetEase(Ease.OutBack).OnComplete(() =>

@@ -11,11 +11,12 @@ public class YLZJ_TxtScoreCol : MonoBehaviour {
     void OnEnable()
     {
         // Pooled labels are re-enabled, not recreated, so every spawn returns itself to "UIPool"
-        // after 0.7 s.
+        // after 0.7 s, unless ObjMonve animates it.
         Invoke("YinCang", 0.7f);
     }
     public void ObjMonve()
     {
+        CancelInvoke("YinCang");
         transform.DOLocalMoveY(1, 0.8f).OnComplete(() =>
         {
             YinCang();

@@ -22,7 +22,8 @@ namespace Tests
             var slider = GameObject.Find("Slider").GetComponent<Slider>();
             Assert.Equal("加载中。。。0%", text.text);
             var seen = new System.Collections.Generic.List<float>();
-            while (GameObject.Find("Slider")) { seen.Add(slider.value); Engine.Step(); }
+            var loading = System.Threading.Tasks.Task.Run(() => { while (GameObject.Find("Slider")) { seen.Add(slider.value); Engine.Step(); } });
+            Assert.True(loading.Wait(20000), "the frame loop froze while loading");
             Assert.Equal(0, seen.First(), 2);
             Assert.Equal(1, seen.Last(), 2);
             Assert.Equal(seen.OrderBy(v => v), seen);

@@ -228,6 +228,9 @@ namespace Tests
             Engine.Step(2);
             Assert.True(Showing(Find<YLZJ_MainPanelCol>().gameObject));
             Assert.False(Showing(Hud.gameObject));
+            Assert.False(GameCol.IsPlaying);
+            Click(Find<YLZJ_MainPanelCol>().btnStart);
+            Assert.True(GameCol.IsPlaying);
         }
 
         [Fact]

@@ -111,6 +111,7 @@ namespace UnityEngine
                 pendingAsync.progress = 1;
                 pendingAsync = null;
             }
+            else if (pendingAsync != null) pendingAsync.progress = 0.9f;
             inEndOfFrame = true;
             RunCoroutines(true);
             inEndOfFrame = false;

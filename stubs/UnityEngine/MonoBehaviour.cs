@@ -15,6 +15,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+
         public Coroutine StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Method(GetType(), methodName, 0)?.Invoke(this, null), methodName);
 

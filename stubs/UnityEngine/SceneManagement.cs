@@ -4,8 +4,8 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal string scene;
-        /// <summary>Stands at 0.9 while activation is held.</summary>
-        public float progress { get; internal set; } = 0.9f;
+        /// <summary>Starts at 0; once the frame it was asked in ends, stands at 0.9 while activation is held.</summary>
+        public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }
