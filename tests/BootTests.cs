@@ -11,7 +11,7 @@ namespace Tests
     public class BootTests : World
     {
         [Fact]
-        public void Boot_counts_to_100_clears_the_red_packet_and_opens_the_game()
+        public async System.Threading.Tasks.Task Boot_counts_to_100_clears_the_red_packet_and_opens_the_game()
         {
             Data.isOpenRedPacket = true;
             YLZJ_DataManager.Instance.SaveByJson();
@@ -23,7 +23,7 @@ namespace Tests
             Assert.Equal("加载中。。。0%", text.text);
             var seen = new System.Collections.Generic.List<float>();
             var loading = System.Threading.Tasks.Task.Run(() => { while (GameObject.Find("Slider")) { seen.Add(slider.value); Engine.Step(); } });
-            Assert.True(loading.Wait(20000), "the frame loop froze while loading");
+            Assert.True(loading == await System.Threading.Tasks.Task.WhenAny(loading, System.Threading.Tasks.Task.Delay(20000)), "the frame loop froze while loading");
             Assert.Equal(0, seen.First(), 2);
             Assert.Equal(1, seen.Last(), 2);
             Assert.Equal(seen.OrderBy(v => v), seen);
