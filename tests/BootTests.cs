@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,7 +12,7 @@ namespace Tests
     public class BootTests : World
     {
         [Fact]
-        public async System.Threading.Tasks.Task Boot_counts_to_100_clears_the_red_packet_and_opens_the_game()
+        public async Task Boot_counts_to_100_clears_the_red_packet_and_opens_the_game()
         {
             Data.isOpenRedPacket = true;
             YLZJ_DataManager.Instance.SaveByJson();
@@ -22,8 +23,8 @@ namespace Tests
             var slider = GameObject.Find("Slider").GetComponent<Slider>();
             Assert.Equal("加载中。。。0%", text.text);
             var seen = new System.Collections.Generic.List<float>();
-            var loading = System.Threading.Tasks.Task.Run(() => { while (GameObject.Find("Slider")) { seen.Add(slider.value); Engine.Step(); } });
-            Assert.True(loading == await System.Threading.Tasks.Task.WhenAny(loading, System.Threading.Tasks.Task.Delay(20000)), "the frame loop froze while loading");
+            var loading = Task.Run(() => { while (GameObject.Find("Slider")) { seen.Add(slider.value); Engine.Step(); } });
+            Assert.True(loading == await Task.WhenAny(loading, Task.Delay(20000)), "the frame loop froze while loading");
             Assert.Equal(0, seen.First(), 2);
             Assert.Equal(1, seen.Last(), 2);
             Assert.Equal(seen.OrderBy(v => v), seen);
