@@ -138,7 +138,7 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
 
                 // The unlock is deferred by 0.1 s through Invoke; it then runs from Unity's own
                 // update loop.
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else {
                 AndroidInvoke.WelvaBex.ShowToast("暂无视频广告，请稍后再试");
@@ -151,7 +151,7 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
     /// Ad-reward unlock: same pick and save as the coin purchase but charges no coins and leaves
     /// the coin labels unchanged.
     /// </summary>
-    void aaa() {
+    void DelayCall() {
         int index = Random.Range(0, unLockIndex.Count);
         index = unLockIndex[index];
         data.CarSkinList[index] = true;

@@ -52,7 +52,7 @@ public class YLZJ_FailPanel : MonoBehaviour {
             if (str == "success")
             {
 
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else {
                 AndroidInvoke.WelvaBex.ShowToast("暂无视频广告，请稍后再试");
@@ -116,7 +116,7 @@ public class YLZJ_FailPanel : MonoBehaviour {
     /// Skip path after a rewarded ad: raises and saves the level before loading, so NextLv sees the
     /// new level.
     /// </summary>
-    void aaa() {
+    void DelayCall() {
         data.currentLv++;
         YLZJ_DataManager.Instance.SaveByJson();
         gameObject.SetActive(false);

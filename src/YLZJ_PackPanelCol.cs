@@ -131,7 +131,7 @@ public class YLZJ_PackPanelCol : MonoBehaviour
         {
             if (str == "success")
             {
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else
             {
@@ -142,7 +142,7 @@ public class YLZJ_PackPanelCol : MonoBehaviour
 
     }
 
-    private void aaa()
+    private void DelayCall()
     {
         int index = Random.Range(0, unLockIndex.Count);
         index = unLockIndex[index];

@@ -82,7 +82,7 @@ public class YLZJ_PassUnlcokPanelCol : MonoBehaviour
         {
             if (str == "success")
             {
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else
             {
@@ -101,7 +101,7 @@ public class YLZJ_PassUnlcokPanelCol : MonoBehaviour
         YLZJ_GamePanelCol.Instance.PassPanel.GetComponent<YLZJ_PassPanel>().GetEnd();
     }
 
-    private void aaa()
+    private void DelayCall()
     {
         // The reward is 300 coins when nothing is locked, otherwise the found pack skin. Either
         // way it is saved before closing.

@@ -145,7 +145,7 @@ public class YLZJ_PlayerPanelCol : MonoBehaviour
         {
             if (str == "success")
             {
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else
             {
@@ -160,7 +160,7 @@ public class YLZJ_PlayerPanelCol : MonoBehaviour
     /// Ad reward: the same draw as the coin path, with no charge, and the coin labels are not
     /// refreshed.
     /// </summary>
-    private void aaa()
+    private void DelayCall()
     {
         int index = Random.Range(0, unLockIndex.Count);
         index = unLockIndex[index];

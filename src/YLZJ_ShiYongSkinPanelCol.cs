@@ -130,9 +130,9 @@ public class YLZJ_ShiYongSkinPanelCol : MonoBehaviour
         AndroidInvoke.WelvaBex.OpenAd((str) => {
             if (str == "success")
             {
-                // The skin is granted by aaa 0.1 s after the ad reports "success". Any other
+                // The skin is granted by DelayCall 0.1 s after the ad reports "success". Any other
                 // result only shows a toast.
-                Invoke("aaa", 0.1f);
+                Invoke("DelayCall", 0.1f);
             }
             else
             {
@@ -149,7 +149,7 @@ public class YLZJ_ShiYongSkinPanelCol : MonoBehaviour
         {
             if (data.CarSkinList[i] == false)
             {
-                // DateTime.Parse uses the current culture, matching the ToString() in aaa. An
+                // DateTime.Parse uses the current culture, matching the ToString() in DelayCall. An
                 // unparsable entry throws here.
                 if (TimeTools.GetBetweenSec(System.DateTime.Now, DateTime.Parse(data.CarLimitTimeList[i])) > 0)
                 {
@@ -208,7 +208,7 @@ public class YLZJ_ShiYongSkinPanelCol : MonoBehaviour
         Destroy(limitSkinObj);
     }
 
-    void aaa()
+    void DelayCall()
     {
         switch (skinType)
         {
