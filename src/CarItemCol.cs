@@ -83,7 +83,7 @@ public class CarItemCol : MonoBehaviour
     }
     void BtnClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         if (data.carID != index)
         {
             if (data.CarSkinList[index])

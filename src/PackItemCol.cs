@@ -80,7 +80,7 @@ public class PackItemCol : MonoBehaviour
     }
     void BtnClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         if (data.packID != index)
         {
             if (data.PackSkinList[index])

@@ -80,7 +80,7 @@ public class PlayerItemCol : MonoBehaviour
     }
     void BtnClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         if (data.playerID != index)
         {
             if (data.PlayerSkinList[index])

@@ -30,7 +30,7 @@ public class RedPacketPanelCol : MonoSingleton<RedPacketPanelCol>
 
     void BtnCloseClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
         Time.timeScale = 1;
         if (onClose != null)

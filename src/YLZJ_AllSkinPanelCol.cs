@@ -50,23 +50,23 @@ public class YLZJ_AllSkinPanelCol : MonoBehaviour {
     }
     #region 按钮监听事件
     void BtnCloseClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
     }
     void BtnCarClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         CarPanel.SetActive(true);
         PlayerPanel.SetActive(false);
         PackPanel.SetActive(false);
     }
     void BtnPackClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         CarPanel.SetActive(false);
         PlayerPanel.SetActive(false);
         PackPanel.SetActive(true);
     }
     void BtnPlayerClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         CarPanel.SetActive(false);
         PlayerPanel.SetActive(true);
         PackPanel.SetActive(false);

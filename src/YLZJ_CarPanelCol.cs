@@ -101,7 +101,7 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
         btnBuyCar.transform.GetChild(1).GetComponent<Text>().text = "x" + price;
     }
     void BtnBuyCarClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         // The button stays clickable when coins are short; this check is what blocks the purchase.
         if (data.coinsCount >= price)
         {
@@ -129,7 +129,7 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
         
     }
     void BtnBuyCarVideoClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
        
         AndroidInvoke.WelvaBex.OpenAd((str) =>
         {

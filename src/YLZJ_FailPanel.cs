@@ -46,7 +46,7 @@ public class YLZJ_FailPanel : MonoBehaviour {
     }
 
     void BtnNextClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
      
         AndroidInvoke.WelvaBex.OpenAd((str) => {
             if (str == "success")
@@ -63,7 +63,7 @@ public class YLZJ_FailPanel : MonoBehaviour {
     /// Retry path: NextLv is called without raising currentLv, so the same level loads again.
     /// </summary>
     void BtnBackAgainClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
         
         gameObject.SetActive(false);

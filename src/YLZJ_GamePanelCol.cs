@@ -51,7 +51,7 @@ public class YLZJ_GamePanelCol : MonoSingleton<YLZJ_GamePanelCol>
         txtLv.text = "关卡" + data.currentLv;
     }
     void PauseBtnClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         PausePanel.SetActive(true);
     }
     void PlayBtnClick() {
@@ -61,7 +61,7 @@ public class YLZJ_GamePanelCol : MonoSingleton<YLZJ_GamePanelCol>
     /// 点击关闭加速界面
     /// </summary>
     void BtnJiaSuCloseClick() {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         imgJiaSu.SetActive(false);
     }
 
@@ -137,7 +137,7 @@ public class YLZJ_GamePanelCol : MonoSingleton<YLZJ_GamePanelCol>
 	}
     void BtnJiaSuVideoClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
        
         AndroidInvoke.WelvaBex.OpenAd((str) => {
             if (str == "success")

@@ -33,19 +33,19 @@ public class YLZJ_MainPanelCol : MonoSingleton<YLZJ_MainPanelCol>
     #region 按钮监听事件
     void BtnStartClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
         MonoSingleton<YLZJ_GameCol>.Instance.IsPlaying = true;
         MonoSingleton<YLZJ_GamePanelCol>.Instance.gameObject.SetActive(true);
     }
     void BtnSkinClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         AllSkinPanel.SetActive(true);
     }
     void BtnSetClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         SetPanel.SetActive(true);
     }
     #endregion

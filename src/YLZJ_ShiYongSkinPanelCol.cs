@@ -118,7 +118,7 @@ public class YLZJ_ShiYongSkinPanelCol : MonoBehaviour
 
     void BtnBackClick()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
 
         m_passPanel.ShowBtn();
@@ -126,7 +126,7 @@ public class YLZJ_ShiYongSkinPanelCol : MonoBehaviour
 
     void BtnShiYongCilck()
     {
-        AudioManager.Instance.PlaySound(20);
+        AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         AndroidInvoke.WelvaBex.OpenAd((str) => {
             if (str == "success")
             {
