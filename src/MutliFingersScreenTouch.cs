@@ -25,7 +25,7 @@ public class MutliFingersScreenTouch : MonoBehaviour {
 			
 			Vector3 pos = gesture.GetTouchToWorldPoint( 5);
 			
-			GameObject go = Instantiate( touchGameObject, pos, Quaternion.identity ) as GameObject;
+			GameObject go = Instantiate( touchGameObject, pos, Quaternion.identity );
 			
 			go.GetComponent<FingerTouch>().InitTouch( gesture.fingerIndex );
 		}

@@ -32,15 +32,15 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
     /// </summary>
     private void OnEnable()
     {
-        foreach (var item in CarPos)
+        foreach (Transform item in CarPos)
         {
-            Destroy(((Transform)item).gameObject);
+            Destroy(item.gameObject);
         }
         Instantiate(YLZJ_ResManager.Instance.LoadCarSkin(data.carID), CarPos).transform.localScale = Vector3.one;
 
-        foreach (var item in CarGrids)
+        foreach (Transform item in CarGrids)
         {
-            ((Transform)item).GetComponent<CarItemCol>().UpdataItem();
+            item.GetComponent<CarItemCol>().UpdataItem();
         }
         // Refreshes unLockIndex, which both buy handlers pick from, before either button can be
         // pressed.
@@ -50,14 +50,14 @@ public class YLZJ_CarPanelCol : MonoBehaviour {
         PlayerShow.SetActive(false);
     }
     public void UpdateInfo() {
-        foreach (var item in CarPos)
+        foreach (Transform item in CarPos)
         {
-            Destroy(((Transform)item).gameObject);
+            Destroy(item.gameObject);
         }
         Instantiate(YLZJ_ResManager.Instance.LoadCarSkin(data.carID), CarPos);
-        foreach (var item in CarGrids)
+        foreach (Transform item in CarGrids)
         {
-            ((Transform)item).GetComponent<CarItemCol>().UpdataItem();
+            item.GetComponent<CarItemCol>().UpdataItem();
         }
         // Also swaps the in-game car for the newly selected skin, placed at the origin of the
         // game's CarPos.

@@ -65,8 +65,6 @@ public class YLZJ_FailPanel : MonoBehaviour {
     void BtnBackAgainClick() {
         AudioManager.Instance.PlaySound((int)YLZJ_EasySound.clickSound);
         gameObject.SetActive(false);
-        
-        gameObject.SetActive(false);
         YLZJ_GameCol.Instance.NextLv();
     }
 
@@ -83,7 +81,6 @@ public class YLZJ_FailPanel : MonoBehaviour {
     {
          
         RectTransform rectTransform = adBox.GetComponent<RectTransform>();
-        Vector2 screenSize = new Vector2(Screen.width,Screen.height);
         float height = 2248;
         float width = (height / Screen.height) * Screen.width;
         percentWidth = (int)(rectTransform.sizeDelta.x / width * 1000);

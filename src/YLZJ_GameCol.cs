@@ -45,7 +45,7 @@ public class YLZJ_GameCol : MonoSingleton<YLZJ_GameCol>
         {
             // Progress ratio of collected score to level total, from 0 to 1 as objects are
             // absorbed.
-            sld = (float)CurrentScore / (float)CurrentLvAllScore;
+            sld = (float)CurrentScore / CurrentLvAllScore;
         }
     }
 
@@ -86,7 +86,7 @@ public class YLZJ_GameCol : MonoSingleton<YLZJ_GameCol>
         }
 
         //实例化新实例化的关卡
-        GameObject lvObj = Instantiate(Resources.Load<GameObject>("Lv/" + "Lv_" + lv));
+        GameObject lvObj = Instantiate(Resources.Load<GameObject>("Lv/Lv_" + lv));
         CurrentLVObj = lvObj;
         Absorbables = lvObj.transform.Find("Absorbables");
         HBGrids = lvObj.transform.Find("HB");

@@ -63,8 +63,7 @@ public class YLZJ_PlayerPanelCol : MonoBehaviour
         {
             Destroy(item.gameObject);
         }
-        int index = data.playerID;
-        Instantiate(Singleton<YLZJ_ResManager>.Instance.LoadPlayerSkin(index), PlayerSkinPos);
+        Instantiate(Singleton<YLZJ_ResManager>.Instance.LoadPlayerSkin(data.playerID), PlayerSkinPos);
 
         foreach (Transform item in PlayerSkinGrids)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using AndroidInvoke;
 namespace AndroidInvoke
 {
     /// <summary>
