@@ -12,21 +12,21 @@ public class YLZJ_AbsorbableCol : HighlightableObject
     //物体种类
     public Ab_Type ab_Type;
 
-    Vector3 v3;
+    Vector3 targetScale;
     Vector3 pos;
     MeshCollider meshCollider;
     bool isAdd;
     void Start()
     {
         // Keep the authored scale as the tween target before shrinking to zero.
-        v3 = transform.localScale;
+        targetScale = transform.localScale;
         isBeUsed = false;
         //初始为0；
         transform.localScale = Vector3.zero;
 
         // The random duration of 0.8 to 1.1 s keeps objects in a level from popping in all at
         // once.
-        transform.DOScale(v3, Random.Range(0.8f, 1.1f))
+        transform.DOScale(targetScale, Random.Range(0.8f, 1.1f))
             .SetEase(Ease.InOutElastic);
     }
 

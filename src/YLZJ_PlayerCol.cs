@@ -30,9 +30,9 @@ public class YLZJ_PlayerCol : MonoBehaviour
         // Every enable resets joystick speed to 4, dropping any 4.8 boost from JiaSuKaiJu.
         _etcJoystick.tmSpeed = 4f;
         Camera.main.transform.LookAt(transform.position + Vector3.up * 2f);
-        // Snaps the camera to the fixed offset v3 so the first Update lerp begins at the target
+        // Snaps the camera to the fixed cameraOffset so the first Update lerp begins at the target
         // instead of sweeping in from elsewhere.
-        Camera.main.transform.position = transform.position + v3;
+        Camera.main.transform.position = transform.position + cameraOffset;
     }
     private void Update()
     {
@@ -113,7 +113,7 @@ public class YLZJ_PlayerCol : MonoBehaviour
             }
         }
         // The camera follows whether or not the player is moving.
-        var targetPos = transform.position + v3;
+        var targetPos = transform.position + cameraOffset;
 
         // Lerp factor 0.7 per frame covers 70% of the remaining gap, so catch-up speed depends on
         // frame rate.
@@ -141,7 +141,7 @@ public class YLZJ_PlayerCol : MonoBehaviour
     /// <summary>
     /// Camera offset: 10 up and 8 behind the player.
     /// </summary>
-    Vector3 v3 = new Vector3(0, 10, -8);
+    Vector3 cameraOffset = new Vector3(0, 10, -8);
     float duration = 0.4f;
     /// <summary>
     /// Boosted start: joystick speed goes from 4 to 4.8 and a trail is attached under packPos.

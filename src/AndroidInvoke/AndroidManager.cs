@@ -358,7 +358,7 @@ namespace AndroidInvoke
         {
             if (AUM != null)
             {
-                AUM.Call ("doLogin", LoginSctuet(success,failure));
+                AUM.Call ("doLogin", CreateLoginAdapter(success,failure));
             }else{
                 Debug.Log("!!!AndroidManager AUM is null");
             }
@@ -368,7 +368,7 @@ namespace AndroidInvoke
         {
             if (AUM != null)
             {
-                AUM.Call ("doGetTokenAndSsoid", LoginSctuet(success,failure));
+                AUM.Call ("doGetTokenAndSsoid", CreateLoginAdapter(success,failure));
             }else{
                 Debug.Log("!!!AndroidManager AUM is null");
             }
@@ -378,7 +378,7 @@ namespace AndroidInvoke
         {
             if (AUM != null)
             {
-                AUM.Call ("doGetUserInfo", LoginSctuet(success,failure));
+                AUM.Call ("doGetUserInfo", CreateLoginAdapter(success,failure));
             }else{
                 Debug.Log("!!!AndroidManager AUM is null");
             }
@@ -388,7 +388,7 @@ namespace AndroidInvoke
         {
             if (AUM != null)
             {
-                AUM.Call ("doExit", LoginSctuet(success,failure));
+                AUM.Call ("doExit", CreateLoginAdapter(success,failure));
             }else{
                 Debug.Log("!!!AndroidManager AUM is null");
             }
@@ -399,7 +399,7 @@ namespace AndroidInvoke
         /// the adapter's own fields, so both must be set here. The wrapped UserCenterApiListener is
         /// only stored.
         /// </summary>
-        private LoginAdapter LoginSctuet(Action<int, string> success, Action<int, string, int> failure)
+        private LoginAdapter CreateLoginAdapter(Action<int, string> success, Action<int, string, int> failure)
         {
             var listen = new LoginAdapter(new UserCenterApiListener {onSuccessCallback = success,onFailedCallback = failure});
             listen.onSuccessCallback = success;
